@@ -7,15 +7,13 @@ using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 
-using Acs;
-using Acs.Readers;
-using Acs.Readers.Pcsc;
+using ACR1281UC2_UID_Reader_Output_Configuration;
 
 namespace UsbNfcBasicDeviceProgramming
 {
     public partial class FormMain : Form
     {
-        private Acr1251U_1252U _nfcReader;
+        private Acr1281UC2 _nfcReader;
 
         /// <summary>
         /// This value is also the firmware threshold for new features and the buzzer bit mask.
@@ -77,7 +75,7 @@ namespace UsbNfcBasicDeviceProgramming
         {
             try
             {
-                String[] readers = PcscHelper.getAllReaders();
+                String[] readers = _nfcReader.getReaderList();
 
                 if (_nfcReader != null)
                 {
@@ -113,8 +111,6 @@ namespace UsbNfcBasicDeviceProgramming
 
         private void ButtonConnect_Click(object sender, EventArgs e)
         {
-            _nfcReader.getPPSSetting();
-
             if (ComboBoxReader.SelectedIndex < 0)
             {
                 showWarningMessage("Please select smartcard reader");
@@ -128,13 +124,13 @@ namespace UsbNfcBasicDeviceProgramming
 
                 // connect
                 _nfcReader.connectDirect();
+                _nfcReader.getPPSSetting();
                 addMsgToLog("Connected to " + ComboBoxReader.SelectedItem.ToString() + "\r\n");
 
                 byte[] buff;
                 byte[] version = _nfcReader.getFirmwareVersion();
-                // The first five bytes of the firmware reply are skipped; only the rest is shown
-                // as ASCII text.
-                String FWVerStr = Encoding.ASCII.GetString(version, 5, version.Length - 5);
+                // getFirmwareVersion has already dropped the reply header; the whole text is shown.
+                String FWVerStr = Encoding.ASCII.GetString(version);
                 LabelFirmware.Text = FWVerStr;
 
                 // The two characters starting four from the end are read as a decimal number. For
@@ -296,7 +292,7 @@ namespace UsbNfcBasicDeviceProgramming
             try
             {
                 byte[] version = _nfcReader.getFirmwareVersion();
-                LabelFirmware.Text = Encoding.ASCII.GetString(version, 5, version.Length - 5);
+                LabelFirmware.Text = Encoding.ASCII.GetString(version);
             }
             catch (PcscException pe)
             {
@@ -356,24 +352,27 @@ namespace UsbNfcBasicDeviceProgramming
             // The mask keeps the index in the low nibble. The largest index, 13, fits.
             C2_OutputFormat |= (selected & 0x0F);
 
-            _nfcReader.sendC2OutputFormat(C2_OutputFormat, C2_OutputOrder);
+            // Bit 0x40 (remove leading zeros) goes with the format, which setUidOutputPattern adds
+            // after shifting caps lock and UID length, so exactly C2_OutputFormat is sent.
+            _nfcReader.setUidOutputPattern((CAPS_LOCK_SETTINGS)((C2_OutputFormat & 0x10) >> 4), (SUPPORT_UID_LENGTH)((C2_OutputFormat & 0x20) >> 4),
+                (OUTPUT_FORMAT)(C2_OutputFormat & 0x4F), (OUTPUT_ORDER)C2_OutputOrder);
 
             uint layout = (uint)CBKBLayout.SelectedIndex;
             // List position 2 is sent as device value 3, the reverse of the read path.
             if(layout == 0x02)
                 layout = 0x03;
             
-            _nfcReader.sendC2KeyboardLayout((byte)layout);
+            _nfcReader.setKeyboardLayout((byte)layout);
 
 
             uint charstart = (uint)CBCharStart.SelectedIndex;
             uint charbetween = (uint)CBCharBetween.SelectedIndex;
             uint charend = (uint)CBCharEnd.SelectedIndex;
 
-            // Start index 0 uses the two-byte form with no start character. Otherwise start,
-            // between and end are sent in that order. The read path finds start last, at buff[7].
+            // Start index 0 uses the two-byte form with no start character. Otherwise between, end
+            // and start are sent in that order, as the read path finds them (start at buff[7]).
             if (charstart == 0x00)
-            { _nfcReader.SendC2Characters2Add(CharBetweenTable[(int)charbetween], CharBetweenTable[(int)charend]); }
+            { _nfcReader.setInsertCharacter(CharBetweenTable[(int)charbetween], CharBetweenTable[(int)charend]); }
             else
             { _nfcReader.SendC2Characters2Add(CharStartTable[(int)charstart], CharBetweenTable[(int)charbetween], CharBetweenTable[(int)charend]); }
         
@@ -398,9 +397,9 @@ namespace UsbNfcBasicDeviceProgramming
 
             // A fresh reader object is made on every reset or refresh, and the log handlers are
             // attached to it.
-            _nfcReader = new Acr1251U_1252U();
-            _nfcReader.OnReceivedCommand += NfcReaderOnReceivedCommand;
-            _nfcReader.OnSendCommand += NfcReaderOnSendCommand;
+            _nfcReader = new Acr1281UC2();
+            _nfcReader.ResponseReceived += NfcReaderOnReceivedCommand;
+            _nfcReader.CommandSent += NfcReaderOnSendCommand;
 
             RichTextBoxLogs.Clear();
             addMsgToLog("Program Ready\r\n");
@@ -415,7 +414,7 @@ namespace UsbNfcBasicDeviceProgramming
 
             try
             {
-                String[] readers = PcscHelper.getAllReaders();
+                String[] readers = _nfcReader.getReaderList();
                 ComboBoxReader.Items.AddRange(readers);
 
                 // With no readers this throws. The catch below swallows it, so ButtonConnect is
@@ -456,6 +455,7 @@ namespace UsbNfcBasicDeviceProgramming
             }
 
             this.initialUI();
+            initGroupBoxConfiguration(false);
         }
 
 

@@ -12,6 +12,8 @@ namespace ACR1281UC2_UID_Reader_Output_Configuration
         private const int ACR128_CONTROL_CODE = 0x81b;
 
         const int MAX_BYTE_SIZE = 0xFF;
+
+        private bool deviceConnected_ = false;
         /// <summary>
         /// Create an ingstance of Acr1281UC2
         /// </summary>
@@ -127,6 +129,65 @@ namespace ACR1281UC2_UID_Reader_Output_Configuration
                 throw new DeviceOperationException("Failed to set UID output format.", apduCommand.response);
         }
 
+
+        /// <summary>
+        /// Set the characters inserted before the output, between each byte and at the end.
+        /// </summary>
+        /// <param name="start">Character to be inserted before the output.</param>
+        /// <param name="between">Character to be inserted between each byte.</param>
+        /// <param name="afterOutput">Character to be inserted at the end of each output.</param>
+        public void SendC2Characters2Add(byte start, byte between, byte afterOutput)
+        {
+            // Sent as between, end, start: the order the reader gives them back.
+            Apdu apduCommand = new Apdu() { data = new byte[] { 0xE0, 0x00, 0x00, 0x41, 0x03, between, afterOutput, start } };
+            apduCommand.lengthExpected = MAX_BYTE_SIZE;
+            sendCardControl(ref apduCommand);
+            if (apduCommand.response == null || apduCommand.response.Length != 8)
+                throw new DeviceOperationException("Failed to set UID output format.", apduCommand.response);
+        }
+
+        /// <summary>
+        /// Set the buzzer and LED control byte.
+        /// </summary>
+        /// <param name="value">Buzzer and LED control bits</param>
+        public void sendC2BuzzerLEDCtrl(byte value)
+        {
+            Apdu apduCommand = new Apdu() { data = new byte[] { 0xE0, 0x00, 0x00, 0x21, 0x01, value } };
+            apduCommand.lengthExpected = MAX_BYTE_SIZE;
+            sendCardControl(ref apduCommand);
+            if (apduCommand.response == null || apduCommand.response.Length != 6)
+                throw new DeviceOperationException("Failed to set buzzer and LED control.", apduCommand.response);
+        }
+
+        public byte[] readC2OutputFormat() { return readSetting(0x40); }
+        public byte[] readC2Characters2Add() { return readSetting(0x41); }
+        public byte[] readC2KeyboardLayout() { return readSetting(0x42); }
+        public byte[] readC2BuzzerLEDCtrl() { return readSetting(0x21); }
+        public byte[] getPPSSetting() { return readSetting(0x24); }
+
+        /// <summary>
+        /// Reads a setting with E0 00 00 code 00. The whole reply is returned: byte 4 is the count
+        /// of data bytes, and the data starts at byte 5.
+        /// </summary>
+        private byte[] readSetting(byte code)
+        {
+            Apdu apduCommand = new Apdu() { data = new byte[] { 0xE0, 0x00, 0x00, code, 0x00 } };
+            apduCommand.lengthExpected = MAX_BYTE_SIZE;
+            sendCardControl(ref apduCommand);
+            if (apduCommand.response == null || apduCommand.response.Length < 5)
+                throw new DeviceOperationException("Failed to read reader settings.", apduCommand.response);
+            return apduCommand.response;
+        }
+
+        public bool isDeviceConnected()
+        {
+            return deviceConnected_;
+        }
+
+        public void setDeviceConnected(bool connected)
+        {
+            deviceConnected_ = connected;
+        }
 
         public override byte[] getFirmwareVersion()
         {
