@@ -14,6 +14,7 @@ namespace ACR1281UC2_UID_Reader_Output_Configuration
         const int MAX_BYTE_SIZE = 0xFF;
 
         private bool deviceConnected_ = false;
+
         /// <summary>
         /// Create an ingstance of Acr1281UC2
         /// </summary>
