@@ -156,6 +156,16 @@ static LONG close_handle(SCARDHANDLE h, char kind)
     return rv;
 }
 
+/* Copies the entry of an open handle of that kind, or answers SCARD_E_INVALID_HANDLE. */
+static LONG lookup(SCARDHANDLE h, char kind, handle *out)
+{
+    handle *e;
+    pthread_mutex_lock(&lock);
+    if ((e = find(h, kind))) *out = *e;
+    pthread_mutex_unlock(&lock);
+    return e ? SCARD_S_SUCCESS : SCARD_E_INVALID_HANDLE;
+}
+
 LONG SCardReleaseContext(SCARDHANDLE hContext)
 {
     return close_handle(hContext, 'x');
@@ -166,10 +176,8 @@ LONG SCardListReaders(SCARDHANDLE hContext, const char *mszGroups, char *mszRead
     char list[MAX_READERS * 32 + 1];
     DWORD length = 0;
     int i, n = reader_count();
-    pthread_mutex_lock(&lock);
-    i = find(hContext, 'x') != NULL;
-    pthread_mutex_unlock(&lock);
-    if (!i) return SCARD_E_INVALID_HANDLE;
+    handle context;
+    if (lookup(hContext, 'x', &context) != SCARD_S_SUCCESS) return SCARD_E_INVALID_HANDLE;
     if (!pcchReaders) return SCARD_E_INVALID_PARAMETER;
     if (n == 0) return SCARD_E_NO_READERS_AVAILABLE;
     for (i = 0; i < n; i++) length += (DWORD)sprintf(list + length, "Stand-in Reader %d", i) + 1;
@@ -186,10 +194,8 @@ LONG SCardConnect(SCARDHANDLE hContext, const char *szReader, DWORD dwShareMode,
     unsigned char uid[10];
     DWORD protocol = 0;
     int reader;
-    LONG rv;
-    pthread_mutex_lock(&lock);
-    rv = find(hContext, 'x') ? SCARD_S_SUCCESS : SCARD_E_INVALID_HANDLE;
-    pthread_mutex_unlock(&lock);
+    handle context;
+    LONG rv = lookup(hContext, 'x', &context);
     if (rv != SCARD_S_SUCCESS) return rv;
     if ((reader = find_reader(szReader)) < 0) return SCARD_E_UNKNOWN_READER;
     if (!phCard || !pdwActiveProtocol) return SCARD_E_INVALID_PARAMETER;
@@ -213,16 +219,6 @@ LONG SCardDisconnect(SCARDHANDLE hCard, DWORD dwDisposition)
     return close_handle(hCard, 'c');
 }
 
-/* Copies the handle's entry, or answers SCARD_E_INVALID_HANDLE. */
-static LONG card(SCARDHANDLE hCard, handle *out)
-{
-    handle *e;
-    pthread_mutex_lock(&lock);
-    if ((e = find(hCard, 'c'))) *out = *e;
-    pthread_mutex_unlock(&lock);
-    return e ? SCARD_S_SUCCESS : SCARD_E_INVALID_HANDLE;
-}
-
 LONG SCardTransmit(SCARDHANDLE hCard, const SCARD_IO_REQUEST *pioSendPci, const unsigned char *pbSendBuffer,
                    DWORD cbSendLength, SCARD_IO_REQUEST *pioRecvPci, unsigned char *pbRecvBuffer, DWORD *pcbRecvLength)
 {
@@ -230,7 +226,7 @@ LONG SCardTransmit(SCARDHANDLE hCard, const SCARD_IO_REQUEST *pioSendPci, const 
     handle h;
     DWORD length;
     int n;
-    LONG rv = card(hCard, &h);
+    LONG rv = lookup(hCard, 'c', &h);
     if (rv != SCARD_S_SUCCESS) return rv;
     if (!pioSendPci || !pbSendBuffer || !pcbRecvLength) return SCARD_E_INVALID_PARAMETER;
     if (!h.protocol || pioSendPci->dwProtocol != h.protocol) return SCARD_E_PROTO_MISMATCH;
@@ -259,7 +255,7 @@ LONG SCardControl(SCARDHANDLE hCard, DWORD dwControlCode, const unsigned char *l
     handle h;
     DWORD length;
     size_t i;
-    LONG rv = card(hCard, &h);
+    LONG rv = lookup(hCard, 'c', &h);
     if (rv != SCARD_S_SUCCESS) return rv;
     if (dwControlCode != SCARD_CTL_CODE(3500) && dwControlCode != SCARD_CTL_CODE(2075)) return SCARD_E_UNSUPPORTED_FEATURE;
     if (!lpInBuffer || !lpBytesReturned || nInBufferSize < 5 || memcmp(lpInBuffer, "\xE0\x00\x00", 3) != 0
@@ -303,7 +299,7 @@ LONG SCardStatus(SCARDHANDLE hCard, char *mszReaderName, DWORD *pcchReaderLen, D
     char name[32];
     DWORD length;
     handle h;
-    LONG rv = card(hCard, &h);
+    LONG rv = lookup(hCard, 'c', &h);
     if (rv != SCARD_S_SUCCESS) return rv;
     if (!card_uid(uid)) return SCARD_W_REMOVED_CARD;
     length = (DWORD)snprintf(name, sizeof name, "Stand-in Reader %d", h.reader) + 2;
@@ -327,11 +323,8 @@ LONG SCardGetStatusChange(SCARDHANDLE hContext, DWORD dwTimeout, SCARD_READERSTA
 {
     unsigned char uid[10];
     DWORD i, state, changed = 0;
-    int valid;
-    pthread_mutex_lock(&lock);
-    valid = find(hContext, 'x') != NULL;
-    pthread_mutex_unlock(&lock);
-    if (!valid) return SCARD_E_INVALID_HANDLE;
+    handle context;
+    if (lookup(hContext, 'x', &context) != SCARD_S_SUCCESS) return SCARD_E_INVALID_HANDLE;
     if (!rgReaderStates && cReaders) return SCARD_E_INVALID_PARAMETER;
     for (i = 0; i < cReaders; i++)
         if (find_reader(rgReaderStates[i].szReader) < 0) return SCARD_E_UNKNOWN_READER;
