@@ -46,6 +46,7 @@ typedef intptr_t SCARDHANDLE;
 #define SCARD_CTL_CODE(code)  ((DWORD)((0x31 << 16) | ((code) << 2)))
 
 #define MAX_READERS 8
+#define READER_NAME "Stand-in Reader %d"
 #define MAX_SETTING 16
 
 typedef struct { DWORD dwProtocol; DWORD cbPciLength; } SCARD_IO_REQUEST;
@@ -92,7 +93,7 @@ static int find_reader(const char *name)
     int i;
     char buf[32];
     for (i = 0; name && i < reader_count(); i++) {
-        snprintf(buf, sizeof buf, "Stand-in Reader %d", i);
+        snprintf(buf, sizeof buf, READER_NAME, i);
         if (strcmp(buf, name) == 0) return i;
     }
     return -1;
@@ -126,24 +127,25 @@ static handle *find(SCARDHANDLE h, char kind)
 
 static LONG open_handle(char kind, int reader, DWORD protocol, SCARDHANDLE *out)
 {
-    handle *grown = realloc(handles, (handle_count + 1) * sizeof *handles);
-    if (!grown) return SCARD_E_INVALID_PARAMETER;
-    handles = grown;
-    handles[handle_count].kind = kind;
-    handles[handle_count].reader = reader;
-    handles[handle_count].protocol = protocol;
-    *out = (SCARDHANDLE)++handle_count;
-    return SCARD_S_SUCCESS;
+    LONG rv = SCARD_E_INVALID_PARAMETER;
+    handle *grown;
+    pthread_mutex_lock(&lock);
+    if ((grown = realloc(handles, (handle_count + 1) * sizeof *handles))) {
+        handles = grown;
+        handles[handle_count].kind = kind;
+        handles[handle_count].reader = reader;
+        handles[handle_count].protocol = protocol;
+        *out = (SCARDHANDLE)++handle_count;
+        rv = SCARD_S_SUCCESS;
+    }
+    pthread_mutex_unlock(&lock);
+    return rv;
 }
 
 LONG SCardEstablishContext(DWORD dwScope, int32_t pvReserved1, int32_t pvReserved2, SCARDHANDLE *phContext)
 {
-    LONG rv;
     if (dwScope > 2 || !phContext) return SCARD_E_INVALID_VALUE;
-    pthread_mutex_lock(&lock);
-    rv = open_handle('x', -1, 0, phContext);
-    pthread_mutex_unlock(&lock);
-    return rv;
+    return open_handle('x', -1, 0, phContext);
 }
 
 static LONG close_handle(SCARDHANDLE h, char kind)
@@ -180,7 +182,7 @@ LONG SCardListReaders(SCARDHANDLE hContext, const char *mszGroups, char *mszRead
     if (lookup(hContext, 'x', &context) != SCARD_S_SUCCESS) return SCARD_E_INVALID_HANDLE;
     if (!pcchReaders) return SCARD_E_INVALID_PARAMETER;
     if (n == 0) return SCARD_E_NO_READERS_AVAILABLE;
-    for (i = 0; i < n; i++) length += (DWORD)sprintf(list + length, "Stand-in Reader %d", i) + 1;
+    for (i = 0; i < n; i++) length += (DWORD)sprintf(list + length, READER_NAME, i) + 1;
     list[length++] = '\0';
     if (mszReaders && *pcchReaders < length) { *pcchReaders = length; return SCARD_E_INSUFFICIENT_BUFFER; }
     if (mszReaders) memcpy(mszReaders, list, length);
@@ -206,9 +208,7 @@ LONG SCardConnect(SCARDHANDLE hContext, const char *szReader, DWORD dwShareMode,
     } else if (dwShareMode != SCARD_SHARE_DIRECT) {
         return SCARD_E_INVALID_VALUE;
     }
-    pthread_mutex_lock(&lock);
     rv = open_handle('c', reader, protocol, phCard);
-    pthread_mutex_unlock(&lock);
     if (rv == SCARD_S_SUCCESS) *pdwActiveProtocol = protocol;
     return rv;
 }
@@ -302,7 +302,7 @@ LONG SCardStatus(SCARDHANDLE hCard, char *mszReaderName, DWORD *pcchReaderLen, D
     LONG rv = lookup(hCard, 'c', &h);
     if (rv != SCARD_S_SUCCESS) return rv;
     if (!card_uid(uid)) return SCARD_W_REMOVED_CARD;
-    length = (DWORD)snprintf(name, sizeof name, "Stand-in Reader %d", h.reader) + 2;
+    length = (DWORD)snprintf(name, sizeof name, READER_NAME, h.reader) + 2;
     if (pcchReaderLen) {
         if (mszReaderName && *pcchReaderLen >= length) memcpy(mszReaderName, name, length - 1), mszReaderName[length - 1] = '\0';
         *pcchReaderLen = length;
