@@ -16,6 +16,27 @@ public class FormMainTests : IDisposable
     T Find<T>(string name) where T : Control { return (T)form.Controls.Find(name, true)[0]; }
     void Click(string name) { Find<Button>(name).PerformClick(); }
     string Log { get { return Find<RichTextBox>("RichTextBoxLogs").Text; } }
+    PcscReader Reader { get { return (PcscReader)typeof(FormMain).GetField("_nfcReader", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form); } }
+
+    // Clicks a button whose handler shows a message box, closes the box and returns the log as it
+    // stood while the box was up (a fresh start clears it).
+    string ClickThroughMessageBox(string name)
+    {
+        string logWhileShown = null;
+        var timer = new Timer { Interval = 200 };
+        timer.Tick += (s, e) =>
+        {
+            foreach (var dialog in Application.OpenForms.Cast<Form>().Where(f => f != form).ToList())
+            {
+                logWhileShown = Log;
+                dialog.Close();
+            }
+        };
+        timer.Start();
+        Click(name);
+        timer.Dispose();
+        return logWhileShown;
+    }
 
     void Open(string readers = null, string firmware = null)
     {
@@ -44,6 +65,8 @@ public class FormMainTests : IDisposable
         Assert.Equal(new object[] { "Stand-in Reader 0" }, Find<ComboBox>("ComboBoxReader").Items.Cast<object>());
         Assert.True(Find<Button>("ButtonConnect").Enabled);
         Assert.Contains("Initialize Success", Log);
+        // Listing leaves no context of its own open; the stand-in numbers handles in order.
+        Assert.NotEqual(PcscProvider.SCARD_S_SUCCESS, PcscProvider.SCardReleaseContext(Reader.resourceMngrContext + 1));
     }
 
     [Fact]
@@ -128,6 +151,10 @@ public class FormMainTests : IDisposable
         Assert.Equal(4, Find<ComboBox>("CBCharBetween").SelectedIndex);
         Assert.Equal(6, Find<ComboBox>("CBCharEnd").SelectedIndex);
         Assert.False(Find<CheckBox>("CBBuzzerOn").Checked);
+
+        // A write that fails is shown, not thrown out of the handler.
+        Reader.disconnect();
+        Assert.Contains("SCARD_E_INVALID_HANDLE", ClickThroughMessageBox("BtnSend"));
     }
 
     [Fact]
@@ -172,7 +199,7 @@ public class FormMainTests : IDisposable
     {
         Open();
         Connect(0);
-        var reader = (PcscReader)typeof(FormMain).GetField("_nfcReader", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+        var reader = Reader;
         Click("ButtonReset");
         Assert.Equal(READER_STATE.DISCONNECTED, reader.state);
         Assert.True(Find<Button>("ButtonConnect").Enabled);
@@ -185,21 +212,7 @@ public class FormMainTests : IDisposable
     public void ResetWhenNotConnectedReportsTheFailureAndStillStartsAfresh()
     {
         Open();
-        // Reads the log while the reset's message box is up (the fresh start clears it), then
-        // closes the box.
-        string logWhileShown = null;
-        var timer = new Timer { Interval = 200 };
-        timer.Tick += (s, e) =>
-        {
-            foreach (var dialog in Application.OpenForms.Cast<Form>().Where(f => f != form).ToList())
-            {
-                logWhileShown = Log;
-                dialog.Close();
-            }
-        };
-        timer.Start();
-        Click("ButtonReset");
-        timer.Dispose();
+        string logWhileShown = ClickThroughMessageBox("ButtonReset");
         Assert.Contains("Reset failed.", logWhileShown);
         Assert.Contains("Initialize Success", Log);
         Assert.True(Find<Button>("ButtonConnect").Enabled);

@@ -124,6 +124,9 @@ namespace UsbNfcBasicDeviceProgramming
 
                 // connect
                 _nfcReader.connectDirect();
+                // Marked as soon as the handle is open, so Refresh disconnects it even when a read
+                // below fails.
+                _nfcReader.setDeviceConnected(true);
                 _nfcReader.getPPSSetting();
                 addMsgToLog("Connected to " + ComboBoxReader.SelectedItem.ToString() + "\r\n");
 
@@ -263,10 +266,9 @@ namespace UsbNfcBasicDeviceProgramming
 
 
                 enableDisableGroupBox(true);
+                // This is reached only after every read above succeeds. An exception leaves Connect
+                // still enabled.
                 ButtonConnect.Enabled = false;
-                // This is reached only after every read above succeeds. An exception leaves the
-                // device unmarked and Connect still enabled.
-                _nfcReader.setDeviceConnected(true);
             }
             catch (PcscException pe)
             {
@@ -330,64 +332,75 @@ namespace UsbNfcBasicDeviceProgramming
 
         private void BtnSend_Click(object sender, EventArgs e)
         { 
-            // The value is rebuilt from the controls each time rather than patched. For example,
-            // caps lock on, 4-byte-only off, leading zeros kept and format 5 give 0x10 | 0x20 |
-            // 0x05 = 0x35.
-            C2_OutputFormat = 0x00;
-            C2_OutputOrder = 0;
+            try
+            {
+                // The value is rebuilt from the controls each time rather than patched. For example,
+                // caps lock on, 4-byte-only off, leading zeros kept and format 5 give 0x10 | 0x20 |
+                // 0x05 = 0x35.
+                C2_OutputFormat = 0x00;
+                C2_OutputOrder = 0;
 
-            if (CBReversed.Checked)
-                C2_OutputOrder = 0x01;
+                if (CBReversed.Checked)
+                    C2_OutputOrder = 0x01;
 
-            if(CBCapLock.Checked)
-                C2_OutputFormat |= 0x10;
+                if(CBCapLock.Checked)
+                    C2_OutputFormat |= 0x10;
 
-            if (CB4UIDOnly.Checked == false)
-                C2_OutputFormat |= 0x20;
+                if (CB4UIDOnly.Checked == false)
+                    C2_OutputFormat |= 0x20;
 
-            if(CBRemoveLeading0s.Checked)
-                C2_OutputFormat |= 0x40;
+                if(CBRemoveLeading0s.Checked)
+                    C2_OutputFormat |= 0x40;
 
-            uint selected = (uint)ComBFormat.SelectedIndex;
-            // The mask keeps the index in the low nibble. The largest index, 13, fits.
-            C2_OutputFormat |= (selected & 0x0F);
+                uint selected = (uint)ComBFormat.SelectedIndex;
+                // The mask keeps the index in the low nibble. The largest index, 13, fits.
+                C2_OutputFormat |= (selected & 0x0F);
 
-            // Bit 0x40 (remove leading zeros) goes with the format, which setUidOutputPattern adds
-            // after shifting caps lock and UID length, so exactly C2_OutputFormat is sent.
-            _nfcReader.setUidOutputPattern((CAPS_LOCK_SETTINGS)((C2_OutputFormat & 0x10) >> 4), (SUPPORT_UID_LENGTH)((C2_OutputFormat & 0x20) >> 4),
-                (OUTPUT_FORMAT)(C2_OutputFormat & 0x4F), (OUTPUT_ORDER)C2_OutputOrder);
+                // Bit 0x40 (remove leading zeros) goes with the format, which setUidOutputPattern adds
+                // after shifting caps lock and UID length, so exactly C2_OutputFormat is sent.
+                _nfcReader.setUidOutputPattern((CAPS_LOCK_SETTINGS)((C2_OutputFormat & 0x10) >> 4), (SUPPORT_UID_LENGTH)((C2_OutputFormat & 0x20) >> 4),
+                    (OUTPUT_FORMAT)(C2_OutputFormat & 0x4F), (OUTPUT_ORDER)C2_OutputOrder);
 
-            uint layout = (uint)CBKBLayout.SelectedIndex;
-            // List position 2 is sent as device value 3, the reverse of the read path.
-            if(layout == 0x02)
-                layout = 0x03;
+                uint layout = (uint)CBKBLayout.SelectedIndex;
+                // List position 2 is sent as device value 3, the reverse of the read path.
+                if(layout == 0x02)
+                    layout = 0x03;
             
-            _nfcReader.setKeyboardLayout((byte)layout);
+                _nfcReader.setKeyboardLayout((byte)layout);
 
 
-            uint charstart = (uint)CBCharStart.SelectedIndex;
-            uint charbetween = (uint)CBCharBetween.SelectedIndex;
-            uint charend = (uint)CBCharEnd.SelectedIndex;
+                uint charstart = (uint)CBCharStart.SelectedIndex;
+                uint charbetween = (uint)CBCharBetween.SelectedIndex;
+                uint charend = (uint)CBCharEnd.SelectedIndex;
 
-            // Start index 0 uses the two-byte form with no start character. Otherwise between, end
-            // and start are sent in that order, as the read path finds them (start at buff[7]).
-            if (charstart == 0x00)
-            { _nfcReader.setInsertCharacter(CharBetweenTable[(int)charbetween], CharBetweenTable[(int)charend]); }
-            else
-            { _nfcReader.SendC2Characters2Add(CharStartTable[(int)charstart], CharBetweenTable[(int)charbetween], CharBetweenTable[(int)charend]); }
+                // Start index 0 uses the two-byte form with no start character. Otherwise between, end
+                // and start are sent in that order, as the read path finds them (start at buff[7]).
+                if (charstart == 0x00)
+                { _nfcReader.setInsertCharacter(CharBetweenTable[(int)charbetween], CharBetweenTable[(int)charend]); }
+                else
+                { _nfcReader.SendC2Characters2Add(CharStartTable[(int)charstart], CharBetweenTable[(int)charbetween], CharBetweenTable[(int)charend]); }
         
 
-            // Only bit 0x10 changes. The other bits of the last value read (or 0xFB before any
-            // read) are kept.
-            if(CBBuzzerOn.Checked)
-                C2_BuzzerLEDCtrl |= 0x10;
-            else
-            {
-                // ~0x10 clears just that bit. For example, 0xFB becomes 0xEB.
-                uint buzzer = ~(DEFAULT_FWVERSION);
-                C2_BuzzerLEDCtrl &= buzzer;
+                // Only bit 0x10 changes. The other bits of the last value read (or 0xFB before any
+                // read) are kept.
+                if(CBBuzzerOn.Checked)
+                    C2_BuzzerLEDCtrl |= 0x10;
+                else
+                {
+                    // ~0x10 clears just that bit. For example, 0xFB becomes 0xEB.
+                    uint buzzer = ~(DEFAULT_FWVERSION);
+                    C2_BuzzerLEDCtrl &= buzzer;
+                }
+                _nfcReader.sendC2BuzzerLEDCtrl((byte)C2_BuzzerLEDCtrl);
             }
-            _nfcReader.sendC2BuzzerLEDCtrl((byte)C2_BuzzerLEDCtrl);
+            catch (PcscException pe)
+            {
+                showPcscException(pe.Message);
+            }
+            catch (Exception ex)
+            {
+                showSystemException(ex.Message);
+            }
         }
 
         #region "Parent Functions"

@@ -267,6 +267,8 @@ namespace ACR1281UC2_UID_Reader_Output_Configuration
 
             rv = PcscProvider.SCardEstablishContext(0, 0, 0, ref hc_);
             if (rv != 0) ThrowPcscException(rv);
+            // This context only checks that the service answers; the listing uses hContext_.
+            PcscProvider.SCardReleaseContext(hc_);
             // With a null buffer this call only writes the required length into pcchReaders. The
             // 0xFF start value is replaced.
             rv = PcscProvider.SCardListReaders(hContext_, null, null, ref pcchReaders);
