@@ -96,7 +96,7 @@ namespace ACR1281UC2_UID_Reader_Output_Configuration
         /// <summary>
         /// The raw reply that failed the check. It may be null when nothing was received.
         /// </summary>
-        public virtual byte[] returnDate
+        public virtual byte[] returnData
         {
             get { return _returnData; }
         }

@@ -258,24 +258,24 @@ namespace ACR1281UC2_UID_Reader_Output_Configuration
         public string[] getReaderList()
         {
             byte[] readersName;
-            byte[] pmszReaders = null;
+            byte[] mszGroups = null;
             string[] listOfReaders = new string[0];
             string allReadersName = string.Empty;
             int rv;
-            IntPtr hc_ = new IntPtr();
+            IntPtr hContext = new IntPtr();
             int pcchReaders = 0xFF;
 
-            rv = PcscProvider.SCardEstablishContext(0, 0, 0, ref hc_);
+            rv = PcscProvider.SCardEstablishContext(0, 0, 0, ref hContext);
             if (rv != 0) ThrowPcscException(rv);
             // This context only checks that the service answers; the listing uses hContext_.
-            PcscProvider.SCardReleaseContext(hc_);
+            PcscProvider.SCardReleaseContext(hContext);
             // With a null buffer this call only writes the required length into pcchReaders. The
             // 0xFF start value is replaced.
             rv = PcscProvider.SCardListReaders(hContext_, null, null, ref pcchReaders);
             if (rv != 0) ThrowPcscException(rv);
 
             readersName = new byte[pcchReaders];
-            rv = PcscProvider.SCardListReaders(hContext_, pmszReaders, readersName, ref pcchReaders);
+            rv = PcscProvider.SCardListReaders(hContext_, mszGroups, readersName, ref pcchReaders);
             if (rv != 0) ThrowPcscException(rv);
 
             // The result is a multi-string: names separated by NUL and ended by an extra NUL.
@@ -490,10 +490,10 @@ namespace ACR1281UC2_UID_Reader_Output_Configuration
             int noOfChars = 0;
             // 33 is the largest ATR length ISO 7816-3 allows. SCardStatus overwrites maxAtrLen
             // with the actual ATR length, which is the length returned.
-            int returnValue, activeProtocol = this.activeProtocol, pcbReaderLen = 0, maxAtrLen = 33;
+            int returnValue, activeProtocol = this.activeProtocol, dwState = 0, maxAtrLen = 33;
             byte[] pbAtr = new byte[100];
 
-            returnValue = PcscProvider.SCardStatus(cardHandle, readerName, ref noOfChars, ref pcbReaderLen, ref activeProtocol, pbAtr, ref maxAtrLen);
+            returnValue = PcscProvider.SCardStatus(cardHandle, readerName, ref noOfChars, ref dwState, ref activeProtocol, pbAtr, ref maxAtrLen);
             if (returnValue != 0)
                 throw new PcscException(returnValue);
 
@@ -547,12 +547,12 @@ namespace ACR1281UC2_UID_Reader_Output_Configuration
             if (ResponseReceived == null) return;
             ResponseReceived(this, e);
         }
-        private void connectTriggerEvent(string readername)
+        private void connectTriggerEvent(string readerName)
         {
             if (CardConnected == null) return;
             CardConnected(this, readerName);
         }
-        private void disconnectTriggerEvent(string readerNname)
+        private void disconnectTriggerEvent(string readerName)
         {
             if (CardDisconnected == null) return;
             CardDisconnected(this, readerName);
