@@ -16,7 +16,7 @@ namespace ACR1281UC2_UID_Reader_Output_Configuration
         private bool deviceConnected_ = false;
 
         /// <summary>
-        /// Create an ingstance of Acr1281UC2
+        /// Create an instance of Acr1281UC2
         /// </summary>
         public Acr1281UC2() : base()
         {
@@ -24,7 +24,7 @@ namespace ACR1281UC2_UID_Reader_Output_Configuration
         }
 
         /// <summary>
-        /// Create an ingstance of Acr1281UC2
+        /// Create an instance of Acr1281UC2
         /// </summary>
         /// <param name="readerName">The name of the PCSC reader</param>
         public Acr1281UC2(string readerName) : base(readerName)
@@ -33,7 +33,7 @@ namespace ACR1281UC2_UID_Reader_Output_Configuration
         }
 
         /// <summary>
-        /// Create an ingstance of Acr1281UC2
+        /// Create an instance of Acr1281UC2
         /// </summary>
         public Acr1281UC2(PcscReader pcscConnection) : base()
         {
