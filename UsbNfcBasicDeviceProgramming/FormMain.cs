@@ -145,7 +145,7 @@ namespace UsbNfcBasicDeviceProgramming
                 // A two-digit decimal value is compared against 0x10 elsewhere, so "16" is the
                 // first version treated as new firmware.
                 FWVersion = DEFAULT_FWVERSION;
-                int fw = int.Parse((FW_DD));
+                int fw = int.Parse(FW_DD);
                 if (fw <= 99 & fw >= 0)
                     FWVersion = (uint)fw;
 
@@ -376,9 +376,9 @@ namespace UsbNfcBasicDeviceProgramming
                 // Start index 0 uses the two-byte form with no start character. Otherwise between, end
                 // and start are sent in that order, as the read path finds them (start at buff[7]).
                 if (charstart == 0x00)
-                { _nfcReader.setInsertCharacter(CharBetweenTable[(int)charbetween], CharBetweenTable[(int)charend]); }
+                { _nfcReader.setInsertCharacter(CharBetweenTable[charbetween], CharBetweenTable[charend]); }
                 else
-                { _nfcReader.SendC2Characters2Add(CharStartTable[(int)charstart], CharBetweenTable[(int)charbetween], CharBetweenTable[(int)charend]); }
+                { _nfcReader.SendC2Characters2Add(CharStartTable[charstart], CharBetweenTable[charbetween], CharBetweenTable[charend]); }
         
 
                 // Only bit 0x10 changes. The other bits of the last value read (or 0xFB before any
@@ -388,8 +388,7 @@ namespace UsbNfcBasicDeviceProgramming
                 else
                 {
                     // ~0x10 clears just that bit. For example, 0xFB becomes 0xEB.
-                    uint buzzer = ~(DEFAULT_FWVERSION);
-                    C2_BuzzerLEDCtrl &= buzzer;
+                    C2_BuzzerLEDCtrl &= ~DEFAULT_FWVERSION;
                 }
                 _nfcReader.sendC2BuzzerLEDCtrl((byte)C2_BuzzerLEDCtrl);
             }
